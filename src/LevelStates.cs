@@ -1,0 +1,5 @@
+public enum LevelStates
+{
+    Success,
+    Fail
+}
