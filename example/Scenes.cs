@@ -11,13 +11,13 @@ using UnityEngine.Tilemaps;
 /// </summary>
 public static class Scenes
 {
-    public const int GroundLayer = 8;
-    public const int InteractiveLayer = 9;
+    private const int GroundLayer = 8;
+    private const int InteractiveLayer = 9;
 
     public static List<GameObject> Panels;
 
     public static CharacterHandler[] Characters;
-    public static List<AudioClip> GroundClips;
+    private static List<AudioClip> GroundClips;
     public static Tilemap Ground;
     public static GameObject Marker;
     public static GameObject Door;
