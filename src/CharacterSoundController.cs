@@ -38,13 +38,13 @@ public class CharacterSoundController : MonoBehaviour
         RaycastHit2D hit = Physics2D.Raycast(m_PlayerLegTransform.position, Vector2.zero, Mathf.Infinity, m_GroundLayer);
         Vector3 worldHit = hit.point;
         // The hit point is converted to a tilemap cell, so footsteps depend on the tile under the
-        // leg, not the collider shape.
+        // leg, not the collider shape. A missed ray has no hit point, so it reads no tile.
         Vector3Int hitPos = m_GroundTileMap.WorldToCell(worldHit);
-        TileBase thisTile = m_GroundTileMap.GetTile(hitPos);
+        TileBase thisTile = hit.collider != null ? m_GroundTileMap.GetTile(hitPos) : null;
 
         // The tile's asset name decides the sound, so renaming tile assets changes which clip
-        // plays.
-        m_CharacterAudioSource.PlayOneShot(GetClipByGround(ClassifyGroundType(thisTile.name)));
+        // plays; a cell without a tile gives GroundType.None.
+        m_CharacterAudioSource.PlayOneShot(GetClipByGround(ClassifyGroundType(thisTile != null ? thisTile.name : null)));
     }
 
     /// <summary>

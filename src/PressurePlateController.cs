@@ -10,6 +10,8 @@ public class PressurePlateController : MonoBehaviour
     [SerializeField] private AudioClip m_PressureClip;
     [SerializeField] private AudioSource m_As;
 
+    private int m_CharactersOnPlate;
+
     public void OnStepped()
     {
         // Stepping opens the linked door; index 1 of the plate sprites is the pressed sprite.
@@ -39,6 +41,7 @@ public class PressurePlateController : MonoBehaviour
         {
             if (collision.gameObject == SingletonBase<PlayerController>.Instance.Characters[i].gameObject)
             {
+                m_CharactersOnPlate++;
                 OnStepped();
             }
         }
@@ -50,13 +53,14 @@ public class PressurePlateController : MonoBehaviour
     /// <param name="collision"></param>
     private void OnTriggerExit2D(Collider2D collision)
     {
-        // Every character that leaves triggers SteppedOver and plays the clip, the same way
-        // entering does.
+        // Only the last character to leave triggers SteppedOver and plays the clip; the door
+        // stays open while another still stands on the plate.
         for (int i = 0; i < SingletonBase<PlayerController>.Instance.Characters.Count; i++)
         {
             if (collision.gameObject == SingletonBase<PlayerController>.Instance.Characters[i].gameObject)
             {
-                SteppedOver();
+                m_CharactersOnPlate--;
+                if (m_CharactersOnPlate == 0) SteppedOver();
             }
         }
     }

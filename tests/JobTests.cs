@@ -81,7 +81,11 @@ public class JobTests
         Assert.True(Scenes.Door.GetComponent<Collider2D>().isTrigger);
         Assert.Equal("Plate_Pressed", Scenes.Plate.GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal("Plate_Click", Scenes.Plate.GetComponent<AudioSource>().lastPlayedClip.name);
+        Scenes.Enter(Scenes.Characters[1].gameObject, Scenes.Plate);
         Scenes.Exit(Scenes.Characters[0].gameObject, Scenes.Plate);
+        Assert.True(Scenes.Door.GetComponent<Collider2D>().isTrigger);
+        Assert.Equal("Plate_Pressed", Scenes.Plate.GetComponent<SpriteRenderer>().sprite.name);
+        Scenes.Exit(Scenes.Characters[1].gameObject, Scenes.Plate);
         Assert.Equal("Door_Closed", Scenes.Door.GetComponent<SpriteRenderer>().sprite.name);
         Assert.False(Scenes.Door.GetComponent<Collider2D>().isTrigger);
         Assert.Equal("Plate_Up", Scenes.Plate.GetComponent<SpriteRenderer>().sprite.name);
@@ -223,12 +227,19 @@ public class JobTests
     }
 
     [Fact]
-    public void UnknownTileGivesTheNoneClip()
+    public void UnknownOrMissingGroundGivesTheNoneClip()
     {
         StartLevel0();
         Scenes.Ground.SetTile(new Vector3Int(1, 0, 0), new TileBase { name = "Ground_Grass_0" });
         Scenes.Characters[0].gameObject.SendMessage("SendRayToGround");
         Assert.Equal("Step_None", Footstep(Scenes.Characters[0]));
+        Scenes.Ground.SetTile(new Vector3Int(4, 0, 0), null);
+        Scenes.Characters[1].gameObject.SendMessage("SendRayToGround");
+        Assert.Equal("Step_None", Footstep(Scenes.Characters[1]));
+        // Off the ground collider the ray hits nothing; the stone tile at the origin is not read.
+        Scenes.Characters[1].transform.position = new Vector3(-2, 0.5f, 0);
+        Scenes.Characters[1].gameObject.SendMessage("SendRayToGround");
+        Assert.Equal("Step_None", Footstep(Scenes.Characters[1]));
     }
 
     [Fact]
