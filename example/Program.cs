@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// The start: plays the menu and Level0 through every job, feeding input and running frames as
-/// Unity would, and prints what each job did.
+/// Plays the menu and Level0 through every feature, feeding input and running frames as Unity
+/// would, and prints what each step did.
 /// </summary>
 public static class Program
 {
@@ -92,13 +92,13 @@ public static class Program
         return "active panels: " + string.Join(", ", Scenes.Panels.Where(p => p.activeSelf).Select(p => p.name));
     }
 
-    private static void PrintPlate(string _job)
+    private static void PrintPlate(string _step)
     {
-        Print(_job, $"door sprite {Scenes.Door.GetComponent<SpriteRenderer>().sprite.name}, trigger {Scenes.Door.GetComponent<Collider2D>().isTrigger}, plate sprite {Scenes.Plate.GetComponent<SpriteRenderer>().sprite.name}, clip {Scenes.Plate.GetComponent<AudioSource>().lastPlayedClip.name}");
+        Print(_step, $"door sprite {Scenes.Door.GetComponent<SpriteRenderer>().sprite.name}, trigger {Scenes.Door.GetComponent<Collider2D>().isTrigger}, plate sprite {Scenes.Plate.GetComponent<SpriteRenderer>().sprite.name}, clip {Scenes.Plate.GetComponent<AudioSource>().lastPlayedClip.name}");
     }
 
-    private static void Print(string _job, string _result)
+    private static void Print(string _step, string _result)
     {
-        Console.WriteLine($"{_job}: {_result}");
+        Console.WriteLine($"{_step}: {_result}");
     }
 }

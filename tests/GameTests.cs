@@ -5,10 +5,10 @@ using UnityEngine.Tilemaps;
 using Xunit;
 
 /// <summary>
-/// One test a job, through the scenes as the start builds them, then the rules the jobs rest on.
+/// One test a feature, through the scenes as the example builds them, then the rules they rest on.
 /// The engine stand-in is static, so the tests stay in this one class and run in turn.
 /// </summary>
-public class JobTests
+public class GameTests
 {
     #region Helpers
     private static void StartLevel0()
@@ -31,7 +31,7 @@ public class JobTests
     private static string Scene() => SceneManager.GetActiveScene().name;
     #endregion
 
-    #region Jobs
+    #region Features
     [Fact]
     public void MenuOpensPanelsQuitsAndPlaysLevel0()
     {
